@@ -9,6 +9,7 @@ public class BloodSpawner : MonoBehaviour {
 		var render = particles.GetComponent<ParticleSystemRenderer>();
 		// Deeper objects sort further back, so z 1.5 subtracts 15 from the order.
 		render.sortingOrder -= (int) (transform.position.z * 10) ;
+		particles.Emit(amount);
 		StartCoroutine (Kill ());
 	}
 	public void SetAmount(int amount){

@@ -10,7 +10,11 @@ public class Clap : MonoBehaviour {
 			it.sortingOrder -= (int)(transform.position.z * 10);
 		}
 	}
+	void Start() {
+		Utils.Singleton<ComboCenter>.Instance.HugeComboHandlers += ClapOnce;
+	}
 	public void ClapOnce() {
+		GetComponent<AudioSource>().PlayOneShot(claps[Random.Range(0, claps.Length)]);
 	}
 	void Update() { 
 	}

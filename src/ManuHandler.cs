@@ -21,5 +21,15 @@ public class ManuHandler : MonoBehaviour {
 		if (Input.GetKey(KeyCode.Escape)) {
 			Application.Quit();
 		}
+		if (Input.GetKeyDown(KeyCode.Alpha1))
+			Choose(FreqOriginScript.MOUSECONTROL);
+		if (Input.GetKeyDown(KeyCode.Alpha2))
+			Choose(FreqOriginScript.SINGCONTROL);
+		if (Input.GetKeyDown(KeyCode.Alpha3))
+			Choose(FreqOriginScript.SPACECONTROL);
+	}
+	void Choose(int method) {
+		StaticStore.SelectedMethod = method;
+		Application.LoadLevel(1);
 	}
 }

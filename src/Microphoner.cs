@@ -55,10 +55,11 @@ public class Microphoner : MonoBehaviour {
 			if (li[i] < li[i-1])
 				islocalmax = false;
 			if (li[i] > threshold && islocalmax) {
-				// The loudest is not tracked: max_index ends as the highest-frequency peak above
-				// threshold.
-				max_magnitude = li[i];
-				max_index = i;
+				// The loudest peak above threshold gives the pitch.
+				if (li[i] > max_magnitude) {
+					max_magnitude = li[i];
+					max_index = i;
+				}
 				float interpolated_index = i;
 				allpitches.Add(Idx_To_Pitch(i));
 			}

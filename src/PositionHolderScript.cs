@@ -12,7 +12,9 @@ public class PositionHolderScript : MonoBehaviour {
 	public int xdiv, ydiv;
 	
 	public Vector3 GetRandomPosition() {
-		return Vector3.zero;
+		Vector3 xvek = BA.transform.position-AA.transform.position;
+		Vector3 yvek = AB.transform.position-AA.transform.position;
+		return AA.transform.position + xvek*Random.Range(0f,1f) + yvek*Random.Range(0f,1f);
 	}
 	
 	public Vector3 GetRandomPositionOnce() {
