@@ -133,7 +133,7 @@ public static class Stage {
 		Sprite(candle, "candle");
 		candle.AddComponent<Rigidbody2D>();
 		Add<FreqFallScript>(candle, f => { f.resonance_note = 20; f.precision_needed = 1f; f.amplitude_needed = 1f; });
-		Add<FreqSwingScript>(candle, Swing(1.5f, 60f, 0.1f)).resonance_frequency = Tools.Note_To_Freq(20);
+		Add<FreqSwingScript>(candle, Swing(3f, 90f, 0.1f)).resonance_frequency = Tools.Note_To_Freq(20);
 		var flame = Make("CandleFlame", 0, 0.5f, 0, candle);
 		Sprite(flame, "flame").enabled = false;
 		Add<CandelScript>(candle, c => c.flames = new[] { flame });
@@ -152,14 +152,15 @@ public static class Stage {
 		vaseShard.AddComponent<Rigidbody>();
 		vaseShard.AddComponent<SphereCollider>();
 		Add<VaseShardScript>(vaseShard, v => v.shardpieces = new[] { new Sprite("vaseshard0"), new Sprite("vaseshard1"), new Sprite("vaseshard2") });
-		var pillar = Make("Pillar", 9, 0, 3);
-		var vase = Make("Vase", 9, 8.9f, 3, pillar);
+		// High enough that the falling vase lands after ShardOnImpact's grace of a second.
+		var pillar = Make("Pillar", 9, 15, 3);
+		var vase = Make("Vase", 9, 23.9f, 3, pillar);
 		Sprite(vase, "vase");
 		Add<Rigidbody>(vase, r => r.constraints = RigidbodyConstraints.FreezeAll);
 		vase.AddComponent<SphereCollider>();
 		Add<ShardOnImpact>(vase, s => s.shard = vaseShard);
 		Add<VaseBreakScript>(vase, v => { v.mypillar = pillar; v.breaksprite = new Sprite("vase_broken"); });
-		var top = Make("PillarTop", 9, 0, 3, pillar);
+		var top = Make("PillarTop", 9, 15, 3, pillar);
 		Sprite(top, "pillar");
 		Add<FreqSwingScript3D>(top, s => {
 			s.vase = vase;
