@@ -93,10 +93,7 @@ public static class Stage {
 	}
 
 	static void Chandeliers() {
-		var shard = Engine.Prefab(Make("Shard", 0, 0, 0));
-		Sprite(shard, "shard");
-		shard.AddComponent<Rigidbody>();
-		shard.AddComponent<SphereCollider>();
+		var shard = Shard("Shard");
 		shard.AddComponent<DisappearOnImpact>();
 		var chandelier = Engine.Prefab(Make("Chandelier", 0, 0, 0));
 		Sprite(chandelier, "chandelier");
@@ -147,10 +144,7 @@ public static class Stage {
 	}
 
 	static void Pillar() {
-		var vaseShard = Engine.Prefab(Make("VaseShard", 0, 0, 0));
-		Sprite(vaseShard, "vaseshard");
-		vaseShard.AddComponent<Rigidbody>();
-		vaseShard.AddComponent<SphereCollider>();
+		var vaseShard = Shard("VaseShard");
 		Add<VaseShardScript>(vaseShard, v => v.shardpieces = new[] { new Sprite("vaseshard0"), new Sprite("vaseshard1"), new Sprite("vaseshard2") });
 		// High enough that the falling vase lands after ShardOnImpact's grace of a second.
 		var pillar = Make("Pillar", 9, 15, 3);
@@ -170,6 +164,15 @@ public static class Stage {
 			s.precision_needed = 1f;
 			s.amplitude_needed = 1f;
 		});
+	}
+
+	// A prefab of a falling piece that lands.
+	static GameObject Shard(string name) {
+		var shard = Engine.Prefab(Make(name, 0, 0, 0));
+		Sprite(shard, name.ToLower());
+		shard.AddComponent<Rigidbody>();
+		shard.AddComponent<SphereCollider>();
+		return shard;
 	}
 
 	static Action<FreqSwingScript> Swing(float frequency, float amplitude, float delta) => s => {

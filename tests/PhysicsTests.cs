@@ -68,6 +68,7 @@ public class PhysicsTests {
 		Engine.Run(2f);
 		Assert.True(vase == null);
 		Assert.Equal(10, Play.Named("VaseShard(Clone)").Length);
+		Assert.All(Play.Named("VaseShard(Clone)"), s => Assert.Matches("^vaseshard[0-2]$", s.GetComponent<SpriteRenderer>().sprite.name));
 		Engine.Run(2f);
 		Assert.Empty(Play.Named("VaseShard(Clone)"));
 	}

@@ -42,6 +42,8 @@ public class SoundTests {
 		Assert.Equal(440f, Play.Origin.Freq(), 3f);
 		Assert.Equal(1f, Play.Origin.Amplitude());
 		Assert.Equal(2, Play.Origin.Freqs().Length);
+		// The meter shows the spectrum: bar 42 is bin 82, about 441 Hz, at its full height of 1.5.
+		Assert.Equal(-2.5f, Play.Named("Bar(Clone)")[42].transform.position.y, 3);
 		var output = new float[1024];
 		microphoner.GetComponent<AudioSource>().GetOutputData(output, 0);
 		Assert.All(output, s => Assert.Equal(0f, s));
