@@ -143,7 +143,7 @@ namespace UnityEngine {
 
 		internal static void Render() {
 			var frame = new float[Rate / Engine.FramesPerSecond * 2];
-			foreach (var source in Engine.Active().SelectMany(g => g.components.OfType<AudioSource>()).Where(s => s.enabled).ToList()) {
+			foreach (var source in Engine.Components<AudioSource>().Where(s => s.enabled)) {
 				var data = source.Render(Rate / Engine.FramesPerSecond);
 				for (int i = 0; i < frame.Length; i++)
 					frame[i] += data[i];

@@ -25,7 +25,7 @@ namespace UnityEngine {
 		public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, position, rotation);
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-		public static Object[] FindObjectsOfType(Type type) => Engine.Active().SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
+		public static Object[] FindObjectsOfType(Type type) => Engine.Components<Component>().Where(type.IsInstanceOfType).ToArray();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		internal Object Copy() => (Object)MemberwiseClone();
 	}
@@ -63,8 +63,8 @@ namespace UnityEngine {
 				Engine.Awake(m);
 			return c;
 		}
-		public static GameObject Find(string name) => Engine.Active().FirstOrDefault(g => g.name == name);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.Active().FirstOrDefault(g => g.tag == tag);
+		public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.Objects.FirstOrDefault(g => g.tag == tag);
 	}
 
 	public class Component : Object {

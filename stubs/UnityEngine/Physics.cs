@@ -33,12 +33,12 @@ namespace UnityEngine {
 
 		internal static void Step() {
 			float dt = Time.deltaTime;
-			foreach (var body in Engine.Active().SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList()) {
+			foreach (var body in Engine.Components<Rigidbody2D>()) {
 				body.rotation += body.angularVelocity * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				body.transform.rotation = Quaternion.Euler(0, 0, body.rotation);
 			}
-			foreach (var body in Engine.Active().SelectMany(g => g.components.OfType<Rigidbody>()).ToList()) {
+			foreach (var body in Engine.Components<Rigidbody>()) {
 				if (!body.Frozen(RigidbodyConstraints.FreezePositionY))
 					body.velocity.y += Gravity * dt;
 				var v = body.velocity * dt;
