@@ -11,9 +11,9 @@ public class CandelSpawner : MonoBehaviour {
 		// The +1 makes max inclusive, because integer Random.Range excludes its upper bound.
 		int count = UnityEngine.Random.Range (min, max+1);
 		for (int i=0; i<count; i++) {
-			Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
-			FreqFallScript ffs = spawned.GetComponentInChildren<FreqFallScript>();
-			FreqSwingScript fss = spawned.GetComponentInChildren<FreqSwingScript>();
+			GameObject candle = (GameObject)Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
+			FreqFallScript ffs = candle.GetComponentInChildren<FreqFallScript>();
+			FreqSwingScript fss = candle.GetComponentInChildren<FreqSwingScript>();
 			// Fall and swing share one random note in 19..22, with precision and amplitude both 1.
 			ffs.resonance_note = UnityEngine.Random.Range(19f, 22f);
 			fss.resonance_note = ffs.resonance_note;

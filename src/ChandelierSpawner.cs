@@ -11,15 +11,16 @@ public class ChandelierSpawner : MonoBehaviour {
 		// The +1 makes max inclusive, because integer Random.Range excludes its upper bound.
 		int count = UnityEngine.Random.Range (min, max+1);
 		for (int i=0; i<count; i++) {
-			Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
-			FreqExploScript ffs = spawned.GetComponentInChildren<FreqExploScript>();
-			FreqSwingScript fss = spawned.GetComponentInChildren<FreqSwingScript>();
-			ffs.resonance_frequency = 0;
-			fss.resonance_frequency = 0;
-			// The note is an integer in -13..24, and the swing sits one above it. A zero frequency
-			// lets FreqExploScript derive it from the note.
+			GameObject chandelier = (GameObject)Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
+			FreqExploScript ffs = chandelier.GetComponentInChildren<FreqExploScript>();
+			FreqSwingScript fss = chandelier.GetComponentInChildren<FreqSwingScript>();
+			// The note is an integer in -13..24, and the swing sits one above it. The copy has had
+			// its Awake, so the frequencies follow the notes here; FreqExploScript reads its note
+			// one above the swing's every frame.
 			ffs.resonance_note = UnityEngine.Random.Range(-13,25);
 			fss.resonance_note = ffs.resonance_note+1;
+			fss.resonance_frequency = Tools.Note_To_Freq(fss.resonance_note);
+			ffs.resonance_frequency = Tools.Note_To_Freq(fss.resonance_note+1);
 			ffs.precision_needed = UnityEngine.Random.Range(0.5f, 3f);
 			fss.precision_needed = ffs.precision_needed;
 			ffs.amplitude_needed = 1f;

@@ -52,10 +52,10 @@ public class FreqDropScript : FreqReactorScript {
 			}
 		}
 		else {
-			// Recovery is capped at 1 whatever healthmax is.
+			// Recovery is capped at healthmax.
 			health += 0.4f;
-			if (health > 1)
-				health = 1;
+			if (health > healthmax)
+				health = healthmax;
 		}
 	}
 }

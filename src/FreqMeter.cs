@@ -74,7 +74,7 @@ public class FreqMeter : MonoBehaviour
 				s[i].transform.position = Idx_To_Bar_Pos(i, 0);
 			} else {
 				float freq = freq_source.Freq();
-				float idxotpitch = Microphoner.Pitch_To_Idx(freq*(Mathf.Pow (2, freq_source.OctaveMultiplier)));
+				float idxotpitch = Microphoner.Pitch_To_Idx(freq);
 				// Bars within 4 indices of the detected pitch form a peak: distance 0 gives 0.008,
 				// and distance 2 gives 0.004.
 				s[i].transform.position = Idx_To_Bar_Pos(i, Mathf.Max(0, 4-Mathf.Abs(i+40-idxotpitch))*0.002f);

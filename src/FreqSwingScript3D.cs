@@ -82,7 +82,7 @@ public class FreqSwingScript3D : FreqReactorScript {
 		}
 		transform.parent.rotation = Quaternion.Euler(new Vector3(0,0,dirmul*(-curr_pow*max_swing_amplitude)));
 		
-		if (curr_pow > 0.4f) {
+		if (curr_pow > 0.4f && !fall) {
 			Fall();
 		}
 	}

@@ -14,6 +14,8 @@ public class PhysicsTests {
 		foreach (var other in Play.Named("Candle(Clone)").Skip(1))
 			Object.Destroy(other);
 		float note = candle.GetComponent<FreqFallScript>().resonance_note;
+		// Each copy gets its own draw; the prefab keeps the stage's note.
+		Assert.Equal(20f, Play.Find<CandelSpawner>("CandelSpawner").spawned.GetComponent<FreqFallScript>().resonance_note);
 		var near = Play.All<character_killer>().Where(c => Vector3.Distance(c.transform.position, candle.transform.position) < 3f).ToArray();
 		Play.Sing(Tools.Note_To_Freq(note - 1));
 		Engine.Run(3f);
@@ -83,6 +85,20 @@ public class PhysicsTests {
 		Assert.True(vase.transform.position.y < -1f);
 		Assert.Null(vase.GetComponent<SphereCollider>());
 		Assert.Empty(Play.Named("VaseShard(Clone)"));
+	}
+
+	[Fact]
+	public void VaseLandsASecondAfterItFalls() {
+		Play.Start(FreqOriginScript.MOUSECONTROL);
+		Engine.Frame();
+		var vase = GameObject.Find("Vase");
+		Play.Sing(Tools.Note_To_Freq(Play.Find<FreqSwingScript3D>("PillarTop").resonance_note));
+		while (vase.transform.parent != null)
+			Engine.Frame();
+		Engine.Run(1.05f);
+		vase.transform.position = new Vector3(9, 0.01f, 3);
+		Engine.Frame();
+		Assert.Null(vase.GetComponent<SphereCollider>());
 	}
 
 	[Fact]

@@ -23,6 +23,10 @@ public class StageTests {
 		Assert.Equal(-4f + 1.2f, Bars[peak].transform.position.y, 3);
 		Assert.Equal(-4f + 0.6f, Bars[peak + 2].transform.position.y, 3);
 		Assert.Equal(-4f, Bars[peak + 4].transform.position.y, 3);
+		Play.Key(KeyCode.F4);
+		Play.Sing(220);
+		Engine.Frame();
+		Assert.Equal(-4f + 1.2f, Bars[peak].transform.position.y, 3);
 	}
 
 	[Fact]
@@ -32,8 +36,14 @@ public class StageTests {
 		var chandeliers = Play.Named("Chandelier(Clone)");
 		Assert.InRange(chandeliers.Length, 2, 4);
 		var places = Play.Find<PositionHolderScript>("ChandelierPlaces");
-		foreach (var c in chandeliers)
+		foreach (var c in chandeliers) {
 			Assert.Contains((float)System.Math.Round(c.transform.position.x, 3), new[] { -6f, -3.6f, -1.2f, 1.2f, 3.6f });
+			// The spawner's whole note reaches each copy, and the meter shows where each part of it resonates.
+			var note = c.GetComponent<FreqSwingScript>().resonance_note;
+			Assert.Equal(System.MathF.Round(note), note);
+			Assert.Equal(Tools.Note_To_Freq(note), c.GetComponent<FreqSwingScript>().resonance_frequency);
+			Assert.Equal(Tools.Note_To_Freq(c.GetComponent<FreqExploScript>().resonance_note), c.GetComponent<FreqExploScript>().resonance_frequency);
+		}
 		var p = places.GetRandomPosition();
 		Assert.InRange(p.x, -6f, 6f);
 		Assert.InRange(p.y, 7f, 9f);
