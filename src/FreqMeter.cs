@@ -6,13 +6,11 @@ using UnityEngine;
 /// </summary>
 public class FreqMeter : MonoBehaviour
 {
-	GameObject[] s;
-	GameObject[] eb;
-	GameObject[] obfreqs;
+	GameObject[] bars;
+	GameObject[] thresholdBars;
 
 	public float width;
 	public GameObject bar;
-	float heihei;
 	FreqOriginScript freq_source;
 	Microphoner m;
 
@@ -20,40 +18,37 @@ public class FreqMeter : MonoBehaviour
 	void Awake () {
 		freq_source = GameObject.FindGameObjectWithTag("Freq").GetComponent<FreqOriginScript>();
 		m = GameObject.Find("Microphoner").GetComponent<Microphoner>();
-		heihei = -5.7f;
-		s = new GameObject[360];
+		bars = new GameObject[360];
 		for (int i=0; i<360; i++) {
-			s[i] = (GameObject)Instantiate(bar);
-			s[i].transform.position = Idx_To_Bar_Pos(i, 0);
-			s[i].GetComponent<SpriteRenderer>().material.color = Color.red;
+			bars[i] = Instantiate(bar);
+			bars[i].transform.position = Idx_To_Bar_Pos(i, 0);
+			bars[i].GetComponent<SpriteRenderer>().material.color = Color.red;
 		}
-		eb = new GameObject[0];
+		thresholdBars = new GameObject[0];
 		UpdateObjFreqs(true);
 	}
 	void UpdateObjFreqs(bool first) {
-		int count = 0;
-		FreqReactorScript[] frss = FindObjectsOfType<FreqReactorScript>();
+		FreqReactorScript[] reactors = FindObjectsOfType<FreqReactorScript>();
 		for (int i=0; i<360; i++) {
-			bool test = false;
-			for (int j=0; j<frss.Length; j++) {
+			bool matches = false;
+			for (int j=0; j<reactors.Length; j++) {
 				// A bar is green only when some reactor's resonance frequency maps exactly to its
 				// index.
-				if (Mathf.Abs(Microphoner.Pitch_To_Idx(frss[j].resonance_frequency)-(i+40)) == 0) {
-					test = true;
-				} else {
+				if (Mathf.Abs(Microphoner.Pitch_To_Idx(reactors[j].resonance_frequency)-(i+Microphoner.minfreq)) == 0) {
+					matches = true;
 				}
 			}
-			if (test)
-				s[i].GetComponent<SpriteRenderer>().material.color = Color.green;
+			if (matches)
+				bars[i].GetComponent<SpriteRenderer>().material.color = Color.green;
 			else 
-				s[i].GetComponent<SpriteRenderer>().material.color = Color.red;
+				bars[i].GetComponent<SpriteRenderer>().material.color = Color.red;
 		}
 	}
 	void OnGUI() {
-		if (freq_source.control == 1) {
-			string lol = string.Empty;
+		if (freq_source.control == FreqOriginScript.SINGCONTROL) {
+			string pitchText = string.Empty;
 			for (int i=0; i<m.allpitches.Length; i++) {
-				lol += " " + (m.allpitches[i]*(Mathf.Pow (2, freq_source.OctaveMultiplier))).ToString();
+				pitchText += " " + (m.allpitches[i]*(Mathf.Pow (2, freq_source.OctaveMultiplier))).ToString();
 			}
 		}
 		else if (freq_source.Amplitude() > 0.01f) {
@@ -62,28 +57,28 @@ public class FreqMeter : MonoBehaviour
 	void Update () {
 		UpdateObjFreqs(false);
 		for (int i=0; i<360; i++) {
-			if (freq_source.control == 1) {
-				// Control mode 1 shows the raw spectrum, with the index scaled by
+			if (freq_source.control == FreqOriginScript.SINGCONTROL) {
+				// Sing control shows the raw spectrum, with the index scaled by
 				// 2^-OctaveMultiplier. Indices past the spectrum stay flat.
-				int idx = (int)((i+40) * (Mathf.Pow (2, -freq_source.OctaveMultiplier)));
+				int idx = (int)((i+Microphoner.minfreq) * (Mathf.Pow (2, -freq_source.OctaveMultiplier)));
 				float amp = 0;
 				if (idx < m.li.Length)
 					amp = m.li[idx];
-				s[i].transform.position = Idx_To_Bar_Pos(i, amp);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, amp);
 			} else if (freq_source.Amplitude() < 0.01f) {
-				s[i].transform.position = Idx_To_Bar_Pos(i, 0);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, 0);
 			} else {
 				float freq = freq_source.Freq();
-				float idxotpitch = Microphoner.Pitch_To_Idx(freq);
+				float pitchIdx = Microphoner.Pitch_To_Idx(freq);
 				// Bars within 4 indices of the detected pitch form a peak: distance 0 gives 0.008,
 				// and distance 2 gives 0.004.
-				s[i].transform.position = Idx_To_Bar_Pos(i, Mathf.Max(0, 4-Mathf.Abs(i+40-idxotpitch))*0.002f);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, Mathf.Max(0, 4-Mathf.Abs(i+Microphoner.minfreq-pitchIdx))*0.002f);
 			}
 		}
-		for(int i=0; i<eb.Length; i++) {
-			eb[i].transform.position = Idx_To_Bar_Pos(Microphoner.Pitch_To_Idx(Mathf.Pow(2, i)*220)-40, Microphoner.threshold);
-			eb[i].GetComponent<SpriteRenderer>().material.color = Color.red;
-			eb[i].GetComponent<SpriteRenderer>().sortingOrder = -1;
+		for(int i=0; i<thresholdBars.Length; i++) {
+			thresholdBars[i].transform.position = Idx_To_Bar_Pos(Microphoner.Pitch_To_Idx(Mathf.Pow(2, i)*220)-Microphoner.minfreq, Microphoner.threshold);
+			thresholdBars[i].GetComponent<SpriteRenderer>().material.color = Color.red;
+			thresholdBars[i].GetComponent<SpriteRenderer>().sortingOrder = -1;
 		}
 	}
 	/// <summary>
