@@ -20,7 +20,7 @@ public class SingGenerator : MonoBehaviour {
 		gain = freq_source.Amplitude();
 		float speed = 0.01f;
 		// Mouse control follows thirty times faster than other modes.
-		if (freq_source.control==0)
+		if (freq_source.control==FreqOriginScript.MOUSECONTROL)
 			speed = 0.3f;
 			
 		GetComponent<AudioSource>().pitch = Mathf.MoveTowards(GetComponent<AudioSource>().pitch, freq/440, speed);

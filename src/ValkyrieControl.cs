@@ -15,7 +15,7 @@ public class ValkyrieControl : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (freq_source.control == 0 || freq_source.control == 1) {
+		if (freq_source.control == FreqOriginScript.MOUSECONTROL || freq_source.control == FreqOriginScript.SINGCONTROL) {
 			float pitch = freq_source.Freq();
 			float amp = freq_source.Amplitude();
 			// Clamped to 10..2300 Hz, so the blend runs up to 1 with full amplitude.
@@ -24,8 +24,7 @@ public class ValkyrieControl : MonoBehaviour {
 			if (pitch < 10)
 				pitch = 10;
 			float param = pitch/2300*amp;
-			float second_par = param;
-			anim.SetFloat("Blend", second_par);
+			anim.SetFloat("Blend", param);
 		}
 		else {
 			anim.SetFloat("Blend", 1);
