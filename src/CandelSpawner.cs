@@ -11,7 +11,7 @@ public class CandelSpawner : MonoBehaviour {
 		// The +1 makes max inclusive, because integer Random.Range excludes its upper bound.
 		int count = UnityEngine.Random.Range (min, max+1);
 		for (int i=0; i<count; i++) {
-			GameObject candle = (GameObject)Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
+			GameObject candle = Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
 			FreqFallScript ffs = candle.GetComponentInChildren<FreqFallScript>();
 			FreqSwingScript fss = candle.GetComponentInChildren<FreqSwingScript>();
 			// Fall and swing share one random note in 19..22, with precision and amplitude both 1.

@@ -11,7 +11,7 @@ public class ChandelierSpawner : MonoBehaviour {
 		// The +1 makes max inclusive, because integer Random.Range excludes its upper bound.
 		int count = UnityEngine.Random.Range (min, max+1);
 		for (int i=0; i<count; i++) {
-			GameObject chandelier = (GameObject)Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
+			GameObject chandelier = Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
 			FreqExploScript ffs = chandelier.GetComponentInChildren<FreqExploScript>();
 			FreqSwingScript fss = chandelier.GetComponentInChildren<FreqSwingScript>();
 			// The note is an integer in -13..24, and the swing sits one above it. The copy has had

@@ -5,9 +5,8 @@ public class Clap : MonoBehaviour {
 	void Awake(){
 		SpriteRenderer[] sprs = GetComponentsInChildren<SpriteRenderer>();
 		for (int i = 0; i < sprs.Length; i++) {
-			var it = sprs[i];
 			// Deeper children sort behind, so z 2 subtracts 20 from each order.
-			it.sortingOrder -= (int)(transform.position.z * 10);
+			sprs[i].sortingOrder -= (int)(transform.position.z * 10);
 		}
 	}
 	void Start() {

@@ -33,10 +33,9 @@ public class FreqDropScript : FreqReactorScript {
 					min = cur;
 				}
 			}
-			float diff = min;
 			// Precision left over times relative loudness, capped at 1. For example, precision 1,
 			// half a note off, at exactly amplitude_needed gives 0.5.
-			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(diff-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
+			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(min-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
 			if (closeness > 1)
 				closeness = 1;
 		}

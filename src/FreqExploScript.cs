@@ -44,9 +44,8 @@ public class FreqExploScript : FreqReactorScript {
 					min = cur;
 				}
 			}
-			float diff = min;
 			// Same closeness measure as the other reactors, capped at 1.
-			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(diff-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
+			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(min-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
 			if (closeness > 1)
 				closeness = 1;
 		}

@@ -32,8 +32,7 @@ public class FreqFallScript : FreqReactorScript {
 					min = cur;
 				}
 			}
-			float diff = min;
-			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(diff-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
+			closeness = ((Mathf.Max(0, precision_needed-Mathf.Abs(min-resonance_note)))*(Mathf.Max(0, (freq_source.Amplitude()/amplitude_needed))));
 			if (closeness > 1)
 				closeness = 1;
 		}

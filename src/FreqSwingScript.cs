@@ -46,10 +46,9 @@ public class FreqSwingScript : FreqReactorScript {
 				if (Mathf.Abs(note - resonance_note) < Mathf.Abs(closest - resonance_note))
 					closest = note;
 			}
-			float intnote = closest;
 			// A 2-norm of the difference, almost
 			// normalized with precision_needed & amplitude_needed + clipped
-			float diff = intnote - resonance_note;
+			float diff = closest - resonance_note;
 			
 			wanted_amp = Mathf.Max(0.0f,precision_needed-Mathf.Abs(diff))*Mathf.Max(0.0f,freq_source.Amplitude()/amplitude_needed);
 			if (wanted_amp > 1)

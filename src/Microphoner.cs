@@ -60,7 +60,6 @@ public class Microphoner : MonoBehaviour {
 					max_magnitude = li[i];
 					max_index = i;
 				}
-				float interpolated_index = i;
 				allpitches.Add(Idx_To_Pitch(i));
 			}
 		}

@@ -26,7 +26,7 @@ public class ShardOnImpact : MonoBehaviour {
 		}
 		// Ten shards spawn within a unit of the centre, thrown up at 2 with random sideways speed.
 		for (int i = 0; i < 10; i++) {
-			GameObject spawned = (GameObject) Instantiate(shard,transform.position + new Vector3(Random.Range(-1f,1f),Random.Range(-1f,1f),Random.Range(-1f,1f)),Quaternion.identity);
+			GameObject spawned = Instantiate(shard,transform.position + new Vector3(Random.Range(-1f,1f),Random.Range(-1f,1f),Random.Range(-1f,1f)),Quaternion.identity);
 			spawned.GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(-6f,6f),2,Random.Range(-2f,2f));
 		}
 			

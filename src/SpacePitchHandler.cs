@@ -35,10 +35,9 @@ public class SpacePitchHandler : MonoBehaviour {
 			amp = 0;
 			return;
 		}
-		float interhit = 0f;
 		// Taps per second over the window; four taps over 0.5 s gives 6, i.e. 660 Hz, snapped to
 		// the nearest semitone.
-		interhit = (lasthits.Count-1)/(lasthits[lasthits.Count-1] - lasthits[0]);
+		float interhit = (lasthits.Count-1)/(lasthits[lasthits.Count-1] - lasthits[0]);
 		pitch = interhit*110;
 		playedpitch = Tools.Note_To_Freq(Mathf.Round(Tools.Freq_To_Note(pitch)));
 		// Loudness grows with tap count, at most 0.4.
