@@ -12,19 +12,19 @@ public class ChandelierSpawner : MonoBehaviour {
 		int count = UnityEngine.Random.Range (min, max+1);
 		for (int i=0; i<count; i++) {
 			GameObject chandelier = Instantiate(spawned, placelist.GetComponent<PositionHolderScript>().GetRandomPositionOnce(), Quaternion.identity);
-			FreqExploScript ffs = chandelier.GetComponentInChildren<FreqExploScript>();
+			FreqExploScript fes = chandelier.GetComponentInChildren<FreqExploScript>();
 			FreqSwingScript fss = chandelier.GetComponentInChildren<FreqSwingScript>();
 			// The note is an integer in -13..24, and the swing sits one above it. The copy has had
 			// its Awake, so the frequencies follow the notes here; FreqExploScript reads its note
 			// one above the swing's every frame.
-			ffs.resonance_note = UnityEngine.Random.Range(-13,25);
-			fss.resonance_note = ffs.resonance_note+1;
+			fes.resonance_note = UnityEngine.Random.Range(-13,25);
+			fss.resonance_note = fes.resonance_note+1;
 			fss.resonance_frequency = Tools.Note_To_Freq(fss.resonance_note);
-			ffs.resonance_frequency = Tools.Note_To_Freq(fss.resonance_note+1);
-			ffs.precision_needed = UnityEngine.Random.Range(0.5f, 3f);
-			fss.precision_needed = ffs.precision_needed;
-			ffs.amplitude_needed = 1f;
-			fss.amplitude_needed = ffs.amplitude_needed;
+			fes.resonance_frequency = Tools.Note_To_Freq(fss.resonance_note+1);
+			fes.precision_needed = UnityEngine.Random.Range(0.5f, 3f);
+			fss.precision_needed = fes.precision_needed;
+			fes.amplitude_needed = 1f;
+			fss.amplitude_needed = fes.amplitude_needed;
 		}
 	}
 }

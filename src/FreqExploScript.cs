@@ -15,7 +15,7 @@ public class FreqExploScript : FreqReactorScript {
 	public float healthmax;
 
 	void Awake () {
-		Randomize_Me();
+		Follow_Swing_Note();
 		health = healthmax;
 		freq_source = GameObject.FindGameObjectWithTag("Freq").GetComponent<FreqOriginScript>();
 		if (resonance_frequency == 0) {
@@ -26,13 +26,13 @@ public class FreqExploScript : FreqReactorScript {
 		}
 		offs = Vector2.zero;
 	}
-	void Randomize_Me() {
+	void Follow_Swing_Note() {
 		// Re-read every frame, so the note always sits one above the swing's note. A
 		// FreqSwingScript on the same object is required.
 		resonance_note = GetComponent<FreqSwingScript>().resonance_note+1f;
 	}
 	void Update () {
-		Randomize_Me();
+		Follow_Swing_Note();
 		float closeness = 0;
 		if (freq_source.Amplitude() < 0.01f) {
 		} else {

@@ -54,10 +54,10 @@ public class FreqOriginScript : MonoBehaviour {
 			// threshold raise in Microphoner.
 			if (m.allpitches.Length > 7)
 				return new float[]{};
-			float[] duh = new float[m.allpitches.Length];
-			for (int i = 0; i < duh.Length; i++)
-				duh[i] = m.allpitches[i] * Mathf.Pow(2,OctaveMultiplier);
-			return duh;
+			float[] pitches = new float[m.allpitches.Length];
+			for (int i = 0; i < pitches.Length; i++)
+				pitches[i] = m.allpitches[i] * Mathf.Pow(2,OctaveMultiplier);
+			return pitches;
 		}
 		else if (control == MOUSECONTROL) {
 			return new float[]{mph.x * Mathf.Pow(2,OctaveMultiplier)};

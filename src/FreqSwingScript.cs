@@ -37,12 +37,12 @@ public class FreqSwingScript : FreqReactorScript {
 		}
 		else {
 			// Choose the closest one
-			float[] frex = freq_source.Freqs();
+			float[] freqs = freq_source.Freqs();
 			// Start far from any real note so the first pitch always becomes the closest; with no
 			// pitches diff stays huge and wanted_amp 0.
 			float closest = 10000;
-			for (int i = 0; i < frex.Length; i++) {
-				float note = Tools.Freq_To_Note(frex[i]);
+			for (int i = 0; i < freqs.Length; i++) {
+				float note = Tools.Freq_To_Note(freqs[i]);
 				if (Mathf.Abs(note - resonance_note) < Mathf.Abs(closest - resonance_note))
 					closest = note;
 			}

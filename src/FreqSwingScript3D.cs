@@ -13,7 +13,6 @@ public class FreqSwingScript3D : FreqReactorScript {
 	
 	private bool fall;
 	
-	private Vector3 fioo;
 	private Quaternion origrot;
 	
 	private FreqOriginScript freq_source;
@@ -24,7 +23,6 @@ public class FreqSwingScript3D : FreqReactorScript {
 	
 	void Awake () {
 		RandomizeMe();
-		fioo = transform.forward;
 		origrot = transform.rotation;
 		fall = false;
 		freq_source = GameObject.FindGameObjectWithTag("Freq").GetComponent<FreqOriginScript>();
@@ -53,10 +51,10 @@ public class FreqSwingScript3D : FreqReactorScript {
 		}
 		else {
 			// Choose the closest one
-			float[] frex = freq_source.Freqs();
+			float[] freqs = freq_source.Freqs();
 			float closest = 10000;
-			for (int i = 0; i < frex.Length; i++) {
-				float note = Tools.Freq_To_Note(frex[i]);
+			for (int i = 0; i < freqs.Length; i++) {
+				float note = Tools.Freq_To_Note(freqs[i]);
 				if (Mathf.Abs(note - resonance_note) < Mathf.Abs(closest - resonance_note))
 					closest = note;
 			}

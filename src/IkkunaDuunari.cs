@@ -31,10 +31,10 @@ public class IkkunaDuunari : MonoBehaviour {
 	}
 	
 	private void Shatter() {
-		GameObject venu = GameObject.Find("venutaustaasia");
+		GameObject background = GameObject.Find("venutaustaasia");
 		if (state < maxstate) {
 			// Pre-increment shows sprites 1 and 2 in turn; index 0 is never set here.
-			venu.GetComponent<SpriteRenderer>().sprite = sprites[state+=1];
+			background.GetComponent<SpriteRenderer>().sprite = sprites[state+=1];
 		}
 	}
 }

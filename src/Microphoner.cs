@@ -66,7 +66,7 @@ public class Microphoner : MonoBehaviour {
 		
 		
 		float interpolated_max_index=max_index;
-		if (max_index>0 && max_index < 4095) {
+		if (max_index>0 && max_index < freqsamples-1) {
 			float alpha = li[max_index-1]/li[max_index];
 			float gamma = li[max_index+1]/li[max_index];
 			// Shifts the peak by the neighbour ratios to estimate a position between bins.
@@ -91,19 +91,19 @@ public class Microphoner : MonoBehaviour {
 	/// Each of 4096 bins spans 22050/4096, about 5.38 Hz, so bin 82 is about 441 Hz.
 	/// </summary>
 	public static float Idx_To_Pitch(float idx) {
-		return idx*22050/4096;
+		return idx*22050/freqsamples;
 	}
 	
 	public static int Pitch_To_Idx(float pitch) {
-		return (int)(pitch*4096/22050);
+		return (int)(pitch*freqsamples/22050);
 	}
 	
 	/// <summary>
 	/// Zeroing the output mutes the microphone playback while spectrum data is still read.
 	/// </summary>
-	void OnAudioFilterRead(float[] dada, int channels) {
-		for (int i = 0; i < dada.Length; i++) {
-			dada[i] *= 0.0f;
+	void OnAudioFilterRead(float[] data, int channels) {
+		for (int i = 0; i < data.Length; i++) {
+			data[i] *= 0.0f;
 		}
 	}
 }
